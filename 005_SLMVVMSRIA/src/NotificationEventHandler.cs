@@ -1,0 +1,6 @@
+namespace SL.MVVMS.RIA {
+    /// <summary>
+    /// Generic event handler whose argument type is the type parameter.
+    /// </summary>
+    public delegate void NotificationEventHandler<NotificationEventArg>(object sender, NotificationEventArg e);
+}

@@ -1,0 +1,51 @@
+using System;
+
+namespace SL.MVVMS.RIA {
+    /// <summary>
+    /// Provides static methods to send and receive notifications.
+    /// </summary>
+    public static class Notifications {
+
+        private static NotificationEventHandler<NotificationEventArg> _notificationEvent;
+        /// <summary>
+        /// Notifies listeners that a notification is pending.
+        /// </summary>
+        public static event NotificationEventHandler<NotificationEventArg> ReceiveNotification {
+            // The add loop reads the current delegate, combines it with the new handler, and swaps
+            // the result in only if the field still holds what was read. Otherwise it retries, so
+            // concurrent subscribers do not overwrite each other.
+            add {
+                NotificationEventHandler<NotificationEventArg> eventHandler;
+                NotificationEventHandler<NotificationEventArg> value2 = _notificationEvent;
+                do {
+                    eventHandler = value2;
+                    NotificationEventHandler<NotificationEventArg> value3 = (NotificationEventHandler<NotificationEventArg>)Delegate.Combine(eventHandler, value);
+                    value2 = System.Threading.Interlocked.CompareExchange(ref _notificationEvent, value3, eventHandler);
+                } while (value2 != eventHandler);
+            }
+            // Same retry loop for removal. Removing a handler that was never added leaves the
+            // invocation list unchanged.
+            remove {
+                NotificationEventHandler<NotificationEventArg> eventHandler;
+                NotificationEventHandler<NotificationEventArg> value2 = _notificationEvent;
+                do {
+                    eventHandler = value2;
+                    NotificationEventHandler<NotificationEventArg> value3 = (NotificationEventHandler<NotificationEventArg>)Delegate.Remove(eventHandler, value);
+                    value2 = System.Threading.Interlocked.CompareExchange(ref _notificationEvent, value3, eventHandler);
+                } while (value2 != eventHandler);
+            }
+        }
+
+        /// <summary>
+        /// Sends an arbitrary notification containing a string <paramref name="Message"/>
+        /// and an object <paramref name="Value"/>.
+        /// </summary>
+        public static void SendNotification(object sender, string Message, object Value, Action Callback) {
+            // With no subscribers the notification is dropped. This method never invokes Callback
+            // itself; that is left to the handlers.
+            if(_notificationEvent != null)
+                _notificationEvent(sender, new NotificationEventArg(Message, Value, Callback));
+
+        }
+    }
+}
