@@ -219,7 +219,7 @@ namespace MVVM_S.Samples.HelpDesk.ViewModels
                     OfficeList.Refresh();
                     ActiveOfficeList.Refresh(); 
                     // Listeners match on this exact text.
-                    Notifications.SendNotification(this, "Notifications Refreshed");
+                    Notifications.SendNotification(this, "Lookups Refreshed", null, null);
                 });
         }
     }

@@ -50,8 +50,7 @@ namespace MVVM_S.Samples.HelpDesk.ViewModels
         /// <param name="args">EventArg - contains the message, the option origin, etc.</param>
         public void notification_Received(object sender, NotificationEventArg args)
         {
-            // Matches the message text exactly; LookupsViewModel sends "Notifications Refreshed",
-            // which this check does not match.
+            // Matches the message text exactly, as LookupsViewModel sends it.
             if (args.Message == "Lookups Refreshed")
             {
                 OpenTickets.Refresh();

@@ -254,11 +254,11 @@ namespace MVVM_S.Samples.HelpDesk.Web.Services
                 // Category, Office and User are read-only here: adding, editing or removing them
                 // on the client throws.
                 this.CreateEntitySet<Category>(EntitySetOperations.None);
-                // Note and Ticket allow Add and Edit but not Remove, so removing one from its set
-                // throws.
+                // Note allows Add and Edit but not Remove, so removing a note from its set throws;
+                // Ticket also allows Remove, so a ticket can be deleted.
                 this.CreateEntitySet<Note>(EntitySetOperations.Add | EntitySetOperations.Edit);
                 this.CreateEntitySet<Office>(EntitySetOperations.None);
-                this.CreateEntitySet<Ticket>(EntitySetOperations.Add | EntitySetOperations.Edit);
+                this.CreateEntitySet<Ticket>(EntitySetOperations.All);
                 this.CreateEntitySet<User>(EntitySetOperations.None);
             }
         }
