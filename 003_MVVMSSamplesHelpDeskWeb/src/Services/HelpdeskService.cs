@@ -55,6 +55,16 @@ namespace MVVM_S.Samples.HelpDesk.Web.Services {
             this.ObjectContext.Tickets.AttachAsModified(currentTicket, this.ChangeSet.GetOriginal(currentTicket));
         }
 
+        public void DeleteTicket(Ticket ticket) {
+            if ((ticket.EntityState != EntityState.Detached)) {
+                this.ObjectContext.ObjectStateManager.ChangeObjectState(ticket, EntityState.Deleted);
+            }
+            else {
+                this.ObjectContext.Tickets.Attach(ticket);
+                this.ObjectContext.Tickets.DeleteObject(ticket);
+            }
+        }
+
         public IQueryable<User> GetUsers() {
             return this.ObjectContext.Users;
         }
