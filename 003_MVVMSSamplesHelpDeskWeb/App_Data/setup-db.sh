@@ -12,7 +12,7 @@ fi
 as_postgres() { su postgres -c "$*"; }
 as_postgres "psql -tAc \"SELECT 1 FROM pg_roles WHERE rolname='helpdesk'\"" | grep -q 1 ||
   as_postgres "psql -qc \"CREATE ROLE helpdesk LOGIN PASSWORD 'helpdesk'\""
-if [ "${1:-}" = "--fresh" ]; then as_postgres "psql -qc 'DROP DATABASE IF EXISTS helpdesk'"; fi
+if [ "${1:-}" = "--fresh" ]; then as_postgres "psql -qc 'DROP DATABASE IF EXISTS helpdesk WITH (FORCE)'"; fi
 if ! as_postgres "psql -tAc \"SELECT 1 FROM pg_database WHERE datname='helpdesk'\"" | grep -q 1; then
   as_postgres "psql -qc 'CREATE DATABASE helpdesk OWNER helpdesk'"
   PGPASSWORD=helpdesk psql -q -v ON_ERROR_STOP=1 -h 127.0.0.1 -U helpdesk -d helpdesk -f "$here/schema.sql" -f "$here/seed.sql"

@@ -91,7 +91,8 @@ namespace System.Windows.Data
                         notifying.PropertyChanged += handler;
                         unsubscribe.Add(() => notifying.PropertyChanged -= handler);
                     }
-                    value = value.GetType().GetProperty(step).GetValue(value, null);
+                    // A path the source does not have reads as null, as a failed binding does.
+                    value = value.GetType().GetProperty(step)?.GetValue(value, null);
                 }
                 if (binding.Converter != null)
                     value = binding.Converter.Convert(value, Property.PropertyType, binding.ConverterParameter, CultureInfo.CurrentCulture);

@@ -35,7 +35,7 @@ namespace SilverlightHost
                 if (words[0] == "quit")
                     break;
                 Run(() => { Execute(words); return 0; });
-                Show();
+                Run(() => { Show(); return 0; });
             }
             return 0;
         }
