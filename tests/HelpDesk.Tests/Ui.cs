@@ -70,14 +70,20 @@ namespace HelpDesk.Tests
             done.Wait();
             if (error != null)
                 throw new Exception(error.Message, error);
+            int pending;
             do
             {
                 var idle = new ManualResetEventSlim();
-                dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(idle.Set));
+                pending = 0;
+                dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() =>
+                {
+                    pending = OperationBase.Pending;
+                    idle.Set();
+                }));
                 idle.Wait();
-                if (OperationBase.Pending > 0)
+                if (pending > 0)
                     Thread.Sleep(10);
-            } while (OperationBase.Pending > 0);
+            } while (pending > 0);
             return result;
         }
 
