@@ -34,7 +34,7 @@ namespace HelpDesk.Tests
                 ready.Set();
                 while (true)
                     try { Dispatcher.Run(); }
-                    catch (Exception ex) { Application.Current.ReportUnhandled(ex); }
+                    catch (Exception ex) when (!(ex is ThreadAbortException)) { Application.Current.ReportUnhandled(ex); }
             }) { IsBackground = true }.Start();
             ready.Wait();
             dispatcher = ui;
