@@ -209,8 +209,6 @@ namespace System.ServiceModel.DomainServices.Client
 
         public event NotifyCollectionChangedEventHandler CollectionChanged;
 
-        public int Count { get { return Enumerable.Count(this); } }
-
         public void Add(TEntity entity)
         {
             if (added.Contains(entity))

@@ -27,19 +27,19 @@ namespace System.ServiceModel.DomainServices.Client
     /// <summary>Talks to the domain service over HTTP; a relative address resolves against the ServerAddress setting.</summary>
     public sealed class WebDomainClient<TContract> : DomainClient where TContract : class
     {
+        readonly Uri serviceUri;
+
         public WebDomainClient(Uri serviceUri)
         {
-            ServiceUri = serviceUri.IsAbsoluteUri ? serviceUri : new Uri(new Uri(ConfigurationManager.AppSettings["ServerAddress"]), serviceUri);
+            this.serviceUri = serviceUri.IsAbsoluteUri ? serviceUri : new Uri(new Uri(ConfigurationManager.AppSettings["ServerAddress"]), serviceUri);
         }
-
-        public Uri ServiceUri { get; }
 
         JObject Post(string operation, JObject body)
         {
             using (var web = new WebClient())
             {
                 web.Headers[HttpRequestHeader.ContentType] = "application/json";
-                var reply = JObject.Parse(web.UploadString(ServiceUri + "/" + operation, body.ToString()));
+                var reply = JObject.Parse(web.UploadString(serviceUri + "/" + operation, body.ToString()));
                 if (reply["Error"] != null)
                     throw new DomainOperationException((string)reply["Error"], null);
                 return reply;

@@ -29,7 +29,8 @@ namespace System.ServiceModel.DomainServices.Hosting
             }
             catch (Exception ex)
             {
-                Console.Error.WriteLine(ex); return new JObject { ["Error"] = ex.GetBaseException().Message }.ToString();
+                Console.Error.WriteLine(ex.GetBaseException().Message);
+                return new JObject { ["Error"] = ex.GetBaseException().Message }.ToString();
             }
         }
 

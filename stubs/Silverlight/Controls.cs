@@ -110,10 +110,7 @@ namespace System.Windows.Controls
 
     public class UserControl : ContentControl { }
 
-    public class Border : ContentControl
-    {
-        public UIElement Child { get { return (UIElement)Content; } set { Content = value; } }
-    }
+    public class Border : ContentControl { }
 
     public class ScrollViewer : ContentControl { }
 

@@ -15,7 +15,7 @@ namespace System.Windows.Data
         object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture);
     }
 
-    public enum BindingMode { OneWay, OneTime, TwoWay }
+    public enum BindingMode { OneWay, TwoWay }
 
     public class Binding
     {
@@ -164,8 +164,6 @@ namespace System.Windows.Data
                 Refresh();
             }
         }
-
-        public int Count { get { return view.Count; } }
 
         public IDisposable DeferRefresh()
         {

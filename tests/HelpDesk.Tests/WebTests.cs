@@ -71,8 +71,12 @@ namespace HelpDesk.Tests
 
             ticket["TicketID"] = ticketID;
             ticket["Title"] = "Wi-Fi slow upstairs";
-            Call("Submit", new JObject { ["Entries"] = new JArray(Entry(0, "Update", "Ticket", ticket, null, new JObject { ["TicketID"] = ticketID, ["CategoryID"] = "NET" })) });
-            Assert.Equal("Wi-Fi slow upstairs", (string)Query("GetTickets", "(TicketID == @0)", ticketID)["Results"][0]["Data"]["Title"]);
+            var savedNote = (JObject)saved.Single(e => (int)e["Id"] == 0)["Entity"];
+            savedNote["Text"] = "Channel 11 now";
+            Call("Submit", new JObject { ["Entries"] = new JArray(Entry(0, "Update", "Ticket", ticket, null, new JObject { ["TicketID"] = ticketID, ["CategoryID"] = "NET" }), Entry(1, "Update", "Note", savedNote)) });
+            var updated = Query("GetTickets", "(TicketID == @0)", ticketID);
+            Assert.Equal("Wi-Fi slow upstairs", (string)updated["Results"][0]["Data"]["Title"]);
+            Assert.Equal("Channel 11 now", (string)updated["Included"].Single()["Data"]["Text"]);
 
             Call("Submit", new JObject { ["Entries"] = new JArray(Entry(0, "Delete", "Ticket", ticket)) });
             Assert.Empty(Query("GetTickets", "(TicketID == @0)", ticketID)["Results"]);
