@@ -39,6 +39,8 @@ namespace System.ServiceModel.DomainServices.Client
 
         protected void RaiseDataMemberChanging(string propertyName)
         {
+            if (!loading && set != null && !set.CanEdit)
+                throw new InvalidOperationException("This EntitySet of type '" + set.EntityType + "' does not support the 'Edit' operation.");
             if (!loading && EntityState == EntityState.Unmodified && original == null)
                 original = Values();
         }

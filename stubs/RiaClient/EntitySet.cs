@@ -31,6 +31,7 @@ namespace System.ServiceModel.DomainServices.Client
         public int Count { get { return list.Count; } }
         public bool CanAdd { get { return (operations & EntitySetOperations.Add) != 0; } }
         public bool CanRemove { get { return (operations & EntitySetOperations.Remove) != 0; } }
+        internal bool CanEdit { get { return (operations & EntitySetOperations.Edit) != 0; } }
         public bool HasChanges { get { return removed.Count > 0 || list.Any(e => e.EntityState != EntityState.Unmodified); } }
 
         public void Add(Entity entity)

@@ -229,6 +229,8 @@ namespace HelpDesk.Tests
         {
             var context = Ui.Run(() => new HelpdeskContext());
             Assert.Throws<InvalidOperationException>(() => context.Categories.Add(new Category()));
+            Ui.Run(() => context.Load(context.GetCategoriesQuery(), LoadBehavior.RefreshCurrent, null, null));
+            Assert.Throws<InvalidOperationException>(() => { context.Categories.First().CategoryName = "Renamed"; });
             var note = new Note();
             context.Notes.Add(note);
             Assert.Throws<InvalidOperationException>(() => context.Notes.Remove(note));
