@@ -123,7 +123,7 @@ namespace HelpDesk.Tests
         public void ContextManagerSavesAndCallsBack()
         {
             var context = Ui.Run(() => new HelpdeskContext());
-            var manager = new ContextManager(context, e => Assert.True(false, e.Message));
+            var manager = new ContextManager(context, e => Assert.Fail(e.Message));
             Ui.Run(() => manager.LoadData(context.GetTicketsQuery().Where(t => t.TicketID == 2)));
             bool saved = false;
             Ui.Run(() =>
