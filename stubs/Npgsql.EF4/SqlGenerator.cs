@@ -152,11 +152,11 @@ namespace Npgsql.EF4
                     return projected;
                 case DbSortExpression sort:
                     var sorted = Bind(sort.Input, s => s.Columns != null || s.Limit != null || s.Offset != null || s.Distinct);
-                    sorted.OrderBy = string.Join(", ", sort.SortOrder.Select(k => Scalar(k.Expression) + (k.Ascending ? " ASC" : " DESC")));
+                    sorted.OrderBy = OrderBy(sort.SortOrder);
                     return sorted;
                 case DbSkipExpression skip:
                     var skipped = Bind(skip.Input, s => s.Columns != null || s.Limit != null || s.Offset != null || s.Distinct);
-                    skipped.OrderBy = string.Join(", ", skip.SortOrder.Select(k => Scalar(k.Expression) + (k.Ascending ? " ASC" : " DESC")));
+                    skipped.OrderBy = OrderBy(skip.SortOrder);
                     skipped.Offset = Scalar(skip.Count);
                     return skipped;
                 case DbLimitExpression limit:
@@ -200,6 +200,11 @@ namespace Npgsql.EF4
                     return new Select { From = "((" + Relation(union.Left) + ") UNION ALL (" + Relation(union.Right) + ")) AS " + unionAlias, Row = new Alias { Name = unionAlias } };
             }
             throw new NotSupportedException("Query expression not supported: " + e.ExpressionKind);
+        }
+
+        string OrderBy(IEnumerable<DbSortClause> keys)
+        {
+            return string.Join(", ", keys.Select(k => Scalar(k.Expression) + (k.Ascending ? " ASC" : " DESC")));
         }
 
         string Columns(DbExpression projection)

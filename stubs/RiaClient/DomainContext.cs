@@ -99,8 +99,7 @@ namespace System.ServiceModel.DomainServices.Client
                     {
                         if (entry.Operation == "Delete")
                         {
-                            entry.Entity.set?.removed.Remove(entry.Entity);
-                            entry.Entity.set?.Drop(entry.Entity);
+                            entry.Entity.set?.Detach(entry.Entity);
                             continue;
                         }
                         Dictionary<string, object> values;

@@ -242,11 +242,13 @@ namespace System.Windows.Controls
 
         public object SelectedValue
         {
-            get { return selectedItem == null || SelectedValuePath == null ? selectedItem : selectedItem.GetType().GetProperty(SelectedValuePath).GetValue(selectedItem, null); }
-            set
-            {
-                selectedItem = (ItemsSource ?? new object[0]).Cast<object>().FirstOrDefault(i => Equals(SelectedValuePath == null ? i : i.GetType().GetProperty(SelectedValuePath).GetValue(i, null), value));
-            }
+            get { return selectedItem == null ? null : ValueOf(selectedItem); }
+            set { selectedItem = (ItemsSource ?? new object[0]).Cast<object>().FirstOrDefault(i => Equals(ValueOf(i), value)); }
+        }
+
+        object ValueOf(object item)
+        {
+            return SelectedValuePath == null ? item : item.GetType().GetProperty(SelectedValuePath).GetValue(item, null);
         }
     }
 
