@@ -1,11 +1,12 @@
 // Stand-in for WCF RIA Services (client): the domain context, its queries and operations.
+extern alias WindowsBase;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Threading;
 using System.Threading.Tasks;
-using System.Windows.Threading;
+using WindowsBase::System.Windows.Threading;
 
 namespace System.ServiceModel.DomainServices.Client
 {
@@ -185,7 +186,7 @@ namespace System.ServiceModel.DomainServices.Client
         /// <summary>Does the work off the UI thread, then completes on the thread that started it.</summary>
         internal static void Run(OperationBase op, Func<Action> work)
         {
-            var dispatcher = System.Windows.Threading.Dispatcher.CurrentDispatcher;
+            var dispatcher = WindowsBase::System.Windows.Threading.Dispatcher.CurrentDispatcher;
             Interlocked.Increment(ref Pending);
             Task.Run(() =>
             {

@@ -74,7 +74,7 @@ namespace System.Windows
     {
         static Deployment current;
 
-        Deployment() { Dispatcher = Dispatcher.CurrentDispatcher; }
+        Deployment() { Dispatcher = new Dispatcher(); }
 
         public static Deployment Current { get { return current ?? (current = new Deployment()); } }
         public Dispatcher Dispatcher { get; }

@@ -1,4 +1,5 @@
 // Stand-in for Silverlight: data binding, value converters and PagedCollectionView.
+extern alias WindowsBase;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -6,6 +7,7 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using WindowsBase::System.ComponentModel;
 
 namespace System.Windows.Data
 {

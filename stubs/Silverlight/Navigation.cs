@@ -2,7 +2,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
-using System.Windows.Threading;
 
 namespace System.Windows.Navigation
 {
@@ -63,7 +62,7 @@ namespace System.Windows.Controls
         /// <summary>Navigates once the current work is done, as the plug-in does.</summary>
         public bool Navigate(Uri uri)
         {
-            Deployment.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() => NavigateNow(uri)));
+            Deployment.Current.Dispatcher.BeginInvoke(() => NavigateNow(uri));
             return true;
         }
 

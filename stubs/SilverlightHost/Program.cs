@@ -1,4 +1,5 @@
 // Stand-in for the Silverlight browser plug-in: starts the client app and lets a person drive it with typed commands.
+extern alias WindowsBase;
 using System;
 using System.Linq;
 using System.Reflection;
@@ -7,7 +8,7 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using System.Windows.Threading;
+using WindowsBase::System.Windows.Threading;
 
 namespace SilverlightHost
 {

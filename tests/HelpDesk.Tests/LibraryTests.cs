@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel.DomainServices.Client;
+using System.Threading;
+using System.Threading.Tasks;
 using MVVM_S.Samples.HelpDesk.Web.Models;
 using MVVM_S.Samples.HelpDesk.Web.Services;
 using SL.MVVMS.RIA;
@@ -148,6 +150,17 @@ namespace HelpDesk.Tests
             var weak = new WeakEventHandler<NotificationEventArg>(listener.OnNotification);
             weak.Handler(this, new NotificationEventArg("Ping", null, null));
             Assert.Equal("Ping", listener.Heard);
+        }
+
+        [Fact]
+        public async Task CallOnUIFromAWorkerThreadRunsTheActionOnTheUIThread()
+        {
+            var uiThread = Ui.Run(() => Thread.CurrentThread);
+            Thread ranOn = null;
+            var ran = new ManualResetEventSlim();
+            await Task.Run(() => UIDispatcher.CallOnUI(() => { ranOn = Thread.CurrentThread; ran.Set(); }));
+            Assert.True(ran.Wait(5000));
+            Assert.Same(uiThread, ranOn);
         }
     }
 }

@@ -1,3 +1,4 @@
+extern alias WindowsBase;
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -7,7 +8,7 @@ using System.ServiceModel.DomainServices.Client;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Threading;
+using WindowsBase::System.Windows.Threading;
 using MVVM_S.Samples.HelpDesk;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -30,7 +31,8 @@ namespace HelpDesk.Tests
             Dispatcher ui = null;
             new Thread(() =>
             {
-                ui = Deployment.Current.Dispatcher;
+                ui = Dispatcher.CurrentDispatcher;
+                GC.KeepAlive(Deployment.Current); // made on this thread, so the app's dispatcher is this one
                 ready.Set();
                 while (true)
                     try { Dispatcher.Run(); }
