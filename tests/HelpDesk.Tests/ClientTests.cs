@@ -78,6 +78,8 @@ namespace HelpDesk.Tests
             Assert.Equal("Atlanta", Ui.Run(() => new OfficeConverter().Convert("ATL", typeof(string), null, null)));
             Assert.Equal("Bob Jones", Ui.Run(() => new UserConverter().Convert(2, typeof(string), null, null)));
             Assert.Equal("Bob Jones", Ui.Run(() => new UserConverter().Convert("bjones", typeof(string), null, null)));
+            Assert.Equal("NONE", Ui.Run(() => new OfficeConverter().Convert("NONE", typeof(string), null, null)));
+            Assert.Equal("NONE", Ui.Run(() => new CategoryConverter().Convert("NONE", typeof(string), null, null)));
         }
 
         [Fact]

@@ -28,10 +28,14 @@ namespace MVVM_S.Samples.HelpDesk.Converters
                 lookupCollection = lookupsViewModel.CategoryList;
             }
 
-            // Single throws if no category has the ID, or more than one, so lookups must be loaded
-            // before this binding runs; non-string values pass through unchanged.
+            // An ID with no category in the list, such as one converted before the lookups load,
+            // passes through unchanged, as do non-string values. SingleOrDefault throws if more
+            // than one category has the ID.
             if (value is string)
-                return lookupCollection.Cast<Category>().Single(c => c.CategoryID.Equals(value)).CategoryName;
+            {
+                Category category = lookupCollection.Cast<Category>().SingleOrDefault(c => c.CategoryID.Equals(value));
+                return category != null ? category.CategoryName : value;
+            }
             else
                 return value;
         }

@@ -21,8 +21,10 @@ namespace MVVM_S.Samples.HelpDesk.Converters {
             }
 
             if (value is string) {
-                // Single throws if no office or more than one office has this code.
-                return this.lookupCollection.Cast<Office>().Single(o => o.OfficeID.Equals((string)value)) .OfficeName;
+                // A code with no office in the list, such as one converted before the lookups load,
+                // passes through unchanged. SingleOrDefault throws if more than one office has it.
+                var office = this.lookupCollection.Cast<Office>().SingleOrDefault(o => o.OfficeID.Equals((string)value));
+                return office != null ? office.OfficeName : value;
             } else {
                 // Values that are not strings pass through unchanged.
                 return value;

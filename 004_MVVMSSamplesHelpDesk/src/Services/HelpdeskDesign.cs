@@ -86,7 +86,7 @@ namespace MVVM_S.Samples.HelpDesk.Services {
                 Users.Attach(new User() {
                     UserID = page,
                     UserName = "user" + page,
-                    Office = this.Offices.Skip(rng.Next(this.Offices.Count - 1)).First(),
+                    Office = this.Offices.Skip(rng.Next(this.Offices.Count)).First(),
                     Phone = "111-123-0099",
                     DisplayName = "User Known as " + rng.Next(999),
                     Active = ((rng.Next(10) % 6) == 0)
@@ -111,20 +111,19 @@ namespace MVVM_S.Samples.HelpDesk.Services {
             this.CreateEntitySet<Ticket>(EntitySetOperations.All);
             EntitySet<Ticket> Tickets = this.GetEntitySet<Ticket>();
 
-            // 55 tickets. The same Next(Count - 1) pattern excludes the last category, office and
-            // user from every pick.
+            // 55 tickets, each with a category, office and users picked at random from the whole list.
             for (int page = 1; page <= 55; page++) {
                 Tickets.Attach(new Ticket() {
                     TicketID = page,
-                    Category = this.Categories.Skip(rng.Next(this.Categories.Count - 1)).First(),
+                    Category = this.Categories.Skip(rng.Next(this.Categories.Count)).First(),
                     Title = "Computer Problems",
                     Details = "I cannot start my computer.  Please help me!",
                     EscalationLevel = (short)(rng.Next(3)),
-                    Office = this.Offices.Skip(rng.Next(this.Offices.Count - 1)).First(),
+                    Office = this.Offices.Skip(rng.Next(this.Offices.Count)).First(),
                     Opened = DateTime.Now.AddHours(-rng.Next(450)),
-                    TicketFor = this.Users.Skip(rng.Next(this.Users.Count - 1)).First(),
+                    TicketFor = this.Users.Skip(rng.Next(this.Users.Count)).First(),
                     Updated = DateTime.Now.AddHours(-rng.Next(48)),
-                    UpdatedByUser = this.Users.Skip(rng.Next(this.Users.Count - 1)).First()
+                    UpdatedByUser = this.Users.Skip(rng.Next(this.Users.Count)).First()
                 });
             }
         }
@@ -155,7 +154,7 @@ namespace MVVM_S.Samples.HelpDesk.Services {
                     Entered = ticket.Updated.Value,
                     Text = "This are my notes about this issue.  Please update this ticket as needed.",
                     Ticket = ticket,
-                    EnteredBy = this.Users.Skip(rng.Next(this.Users.Count - 1)).First().DisplayName
+                    EnteredBy = this.Users.Skip(rng.Next(this.Users.Count)).First().DisplayName
                 });
                 page++;
             }
