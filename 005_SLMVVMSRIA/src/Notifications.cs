@@ -43,8 +43,9 @@ namespace SL.MVVMS.RIA {
         public static void SendNotification(object sender, string Message, object Value, Action Callback) {
             // With no subscribers the notification is dropped. This method never invokes Callback
             // itself; that is left to the handlers.
-            if(_notificationEvent != null)
-                _notificationEvent(sender, new NotificationEventArg(Message, Value, Callback));
+            var notificationEvent = _notificationEvent;
+            if(notificationEvent != null)
+                notificationEvent(sender, new NotificationEventArg(Message, Value, Callback));
 
         }
     }

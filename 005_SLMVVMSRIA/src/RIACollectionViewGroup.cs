@@ -49,9 +49,9 @@ namespace SL.MVVMS.RIA
             parentGroup = parent;
         }
 
-        internal void IndexOf(object item)
+        internal int IndexOf(object item)
         {
-            ProtectedItems.IndexOf(item);
+            return ProtectedItems.IndexOf(item);
         }
 
         internal void Add(object item)

@@ -20,10 +20,10 @@ namespace SL.MVVMS.RIA
         {
             object target = _targetReference.Target;
 
-            if (target != null)
+            if (target != null || _method.IsStatic)
             {
                 // The delegate is rebuilt on every call, and a failed bind throws. A static
-                // callback has no target, so it never runs.
+                // callback has no target and is bound with none.
                 var callback = (Action<object, TEventArgs>)Delegate.CreateDelegate(typeof(Action<object, TEventArgs>), target, _method, true);
 
                 if (callback != null)

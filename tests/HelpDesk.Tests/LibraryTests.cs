@@ -141,15 +141,19 @@ namespace HelpDesk.Tests
         {
             internal string Heard;
             internal void OnNotification(object sender, NotificationEventArg e) { Heard = e.Message; }
+            internal static string HeardByStatic;
+            internal static void OnStaticNotification(object sender, NotificationEventArg e) { HeardByStatic = e.Message; }
         }
 
         [Fact]
-        public void WeakEventHandlerCallsItsTargetsMethod()
+        public void WeakEventHandlerCallsItsTargetsMethodOrAStaticMethod()
         {
             var listener = new Listener();
             var weak = new WeakEventHandler<NotificationEventArg>(listener.OnNotification);
             weak.Handler(this, new NotificationEventArg("Ping", null, null));
             Assert.Equal("Ping", listener.Heard);
+            new WeakEventHandler<NotificationEventArg>(Listener.OnStaticNotification).Handler(this, new NotificationEventArg("Pong", null, null));
+            Assert.Equal("Pong", Listener.HeardByStatic);
         }
 
         [Fact]
