@@ -95,19 +95,19 @@ namespace SL.MVVMS.RIA {
 
 			if (e.Action == NotifyCollectionChangedAction.Add) {
 				foreach (T item in e.NewItems.Cast<T>()) {
+					if (orderedList.Contains(item))
+						continue;  // Add, Insert and AddNew place and report their own item
 					index = 0;
 
 					if (item.EntityState == EntityState.New
 						&& this.NewItemPlaceholderPosition == NewItemPlaceholderPosition.AtEnd) {
 						orderedList.Add(item);
 						index = orderedList.Count - 1;
-					}
-
-					if (Filter != null && !Filter(item))
-						return;  // not in this view
-
-					if (SortDescriptions == null || SortDescriptions.Count == 0) {
+					} else if (Filter != null && !Filter(item))
+						continue;  // not in this view
+					else if (SortDescriptions == null || SortDescriptions.Count == 0) {
 						orderedList.Add(item);
+						index = orderedList.Count - 1;
 					} else {
 						{
 							// Each sort description in turn moves the insertion point forward past
@@ -216,7 +216,7 @@ namespace SL.MVVMS.RIA {
 			// The first enumeration builds the view before handing out records.
 			if (!isReady)
 				FilterSortAndGroup();  // Should only happen once
-			if (orderedList.Count != entitySet.Count)
+			if (Filter == null && orderedList.Count != entitySet.Count)
 				return entitySet.GetEnumerator();
 			return orderedList.GetEnumerator();
 		}
@@ -230,7 +230,7 @@ namespace SL.MVVMS.RIA {
 		IEnumerator IEnumerable.GetEnumerator() {
 			if (!isReady)
 				FilterSortAndGroup();  // Should only happen once
-			if (orderedList.Count != entitySet.Count)
+			if (Filter == null && orderedList.Count != entitySet.Count)
 				return entitySet.GetEnumerator();
 			return orderedList.GetEnumerator();
 		}
@@ -457,8 +457,11 @@ namespace SL.MVVMS.RIA {
 
 
 		private void addItemsToTopGroups() {
-			if (GroupDescriptions.Count == 0)
+			if (GroupDescriptions.Count == 0) {
+				if (internalGroups != null)
+					internalGroups.Clear();  // no groups stay shown once the last description goes
 				return;
+			}
 
 			// The collection is cleared and refilled rather than replaced, so the read-only
 			// wrapper handed out by Groups stays attached to it.
@@ -732,9 +735,10 @@ namespace SL.MVVMS.RIA {
 		/// <value></value>
 		public ReadOnlyObservableCollection<object> Groups {
 			get {
-				// The wrapper is made once, over whatever internalGroups is at the first read.
-				// Later rebuilds change that same collection, and the wrapper reflects them.
-				if (roGroups == null)
+				// The wrapper is made once, over internalGroups at the first read after grouping
+				// starts, and is null before that. Later rebuilds change that same collection, and
+				// the wrapper reflects them.
+				if (roGroups == null && internalGroups != null)
 					roGroups = new ReadOnlyObservableCollection<object>(internalGroups);
 				return roGroups;
 			}
@@ -748,7 +752,7 @@ namespace SL.MVVMS.RIA {
 		/// <returns>true if the CurrentItem is beyond the end of the collection (End-of-File indicator);
 		/// otherwise, false.</returns>
 		public bool IsCurrentAfterLast {
-			get { return currentIndex > entitySet.Count - 1; }
+			get { return currentIndex > Count - 1; }
 		}
 
 		/// <summary>
@@ -769,7 +773,7 @@ namespace SL.MVVMS.RIA {
 		/// <returns>true if the resulting view is empty or if the underlying source collection is null;
 		/// otherwise, false.</returns>
 		public bool IsEmpty {
-			get { return entitySet.Count == 0; }
+			get { return Count == 0; }
 		}
 
 		/// <summary>
@@ -780,12 +784,12 @@ namespace SL.MVVMS.RIA {
 		/// within the view; otherwise, false.
 		/// </returns>
 		public bool MoveCurrentToFirst() {
-			// On an empty set the position still becomes 0 and CurrentChanged is raised, but the
+			// On an empty view the position still becomes 0 and CurrentChanged is raised, but the
 			// call returns false and CurrentItem stays null.
 			if (!RaiseCurrentChangingWithCancel()) {
 				currentIndex = 0;
 				RaiseCurrentChanged();
-				if (entitySet.Count > 0)
+				if (Count > 0)
 					return true;
 			}
 			return false;
@@ -800,9 +804,9 @@ namespace SL.MVVMS.RIA {
 		/// </returns>
 		public bool MoveCurrentToLast() {
 			if (!RaiseCurrentChangingWithCancel() && currentIndex >= 0) {
-				currentIndex = entitySet.Count - 1;
+				currentIndex = Count - 1;
 				RaiseCurrentChanged();
-				return true;
+				return currentIndex >= 0;
 			}
 			return false;
 		}
@@ -815,13 +819,13 @@ namespace SL.MVVMS.RIA {
 		/// within the view; otherwise, false.
 		/// </returns>
 		public bool MoveCurrentToNext() {
-			// The position may step to the set's count, one past the last record. There
+			// The position may step to the view's count, one past the last record. There
 			// IsCurrentAfterLast is true and CurrentItem is null. With 3 records, moving from 2
-			// gives 3 and still returns true.
-			if (!RaiseCurrentChangingWithCancel() && currentIndex < entitySet.Count) {
+			// gives 3 and returns false.
+			if (!RaiseCurrentChangingWithCancel() && currentIndex < Count) {
 				++currentIndex;
 				RaiseCurrentChanged();
-				return true;
+				return currentIndex < Count;
 			}
 			return false;
 		}
@@ -839,8 +843,8 @@ namespace SL.MVVMS.RIA {
 		public bool MoveCurrentToPosition(int position) {
 			// The changing event is raised before the position is checked, so handlers see
 			// CurrentChanging even for a position that is then rejected. Accepted positions run
-			// from 0 to one less than the set's count.
-			if (!RaiseCurrentChangingWithCancel() && 0 <= position && position < entitySet.Count) {
+			// from 0 to one less than the view's count.
+			if (!RaiseCurrentChangingWithCancel() && 0 <= position && position < Count) {
 				currentIndex = position;
 				RaiseCurrentChanged();
 				return true;
@@ -906,12 +910,13 @@ namespace SL.MVVMS.RIA {
 			currentNewItem = new T();
 			// Adding to the set starts the add transaction, and IsAddingNew stays true until
 			// CommitNew or CancelNew clears currentNewItem.
+			orderedList.Add(currentNewItem);
 			entitySet.Add(currentNewItem);
 			RaiseCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add,
 																		currentNewItem, orderedList.IndexOf(currentNewItem)));
 			MoveCurrentTo(currentNewItem);
 			RaisePropertyChanged("CurrentAddItem");
-			RaisePropertyChanged("IsAddingItem");
+			RaisePropertyChanged("IsAddingNew");
 			return currentNewItem;
 		}
 
@@ -967,7 +972,7 @@ namespace SL.MVVMS.RIA {
 			MoveCurrentToPrevious();
 			FilterSortAndGroup();
 			RaisePropertyChanged("CurrentAddItem");
-			RaisePropertyChanged("IsAddingItem");
+			RaisePropertyChanged("IsAddingNew");
 		}
 
 		/// <summary>
@@ -996,7 +1001,7 @@ namespace SL.MVVMS.RIA {
 			((IEditableObject)currentNewItem).EndEdit();
 			currentNewItem = null;
 			RaisePropertyChanged("CurrentAddItem");
-			RaisePropertyChanged("IsAddingItem");
+			RaisePropertyChanged("IsAddingNew");
 			reSortThisItem(thisItem);
 			MoveCurrentTo(thisItem);
 		}
@@ -1068,8 +1073,10 @@ namespace SL.MVVMS.RIA {
 					}
 				}
 			}
-			--ix;
-			if (ix == n)
+			// The count steps past the item's own slot only when it moves later. Unsorted, it stays.
+			if (ix > n)
+				--ix;
+			if (ix == n || SortDescriptions.Count == 0)
 				return;	// no move needed
 
 			// Removal is reported before insertion, so listeners first see the item leave index n.
