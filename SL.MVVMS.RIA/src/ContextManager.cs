@@ -104,7 +104,7 @@ namespace SL.MVVMS.RIA {
                     // callback runs.
                     if (lo.UserState == null && OnLoadComplete != null) CallOnUI(OnLoadComplete);
                 }
-            }, (_loadingBatch != null ? _loadingBatch : null));
+            }, _loadingBatch);
             if (_loadingBatch != null)
                 _loadingBatch.Add(op);
             // The operation is tracked until its callback removes it.
@@ -126,7 +126,7 @@ namespace SL.MVVMS.RIA {
                     }
                 } else if (so.UserState == null && OnSaveComplete != null)
                     CallOnUI(() => OnSaveComplete());
-            }, (_loadingBatch != null ? _loadingBatch : null));
+            }, _loadingBatch);
             if (_loadingBatch != null)
                 _loadingBatch.Add(op);
             _possiblyPendingOperations.Add(op);
@@ -202,7 +202,7 @@ namespace SL.MVVMS.RIA {
         /// dispatcher.
         /// </summary>
         static void CallOnUI(Action action) {
-            SL.MVVMS.RIA.UIDispatcher.CallOnUI(action);
+            UIDispatcher.CallOnUI(action);
         }
     }
 }

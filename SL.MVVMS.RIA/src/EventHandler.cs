@@ -9,7 +9,7 @@ namespace SL.MVVMS.RIA
     /// <summary>
     /// Defines an event handler delegate.
     /// </summary>
-    /// <typeparam name="NotificationEventArg">
+    /// <typeparam name="TEventArgs">
     /// the event arguments type
     /// </typeparam>
     /// <param name="sender">
@@ -18,5 +18,5 @@ namespace SL.MVVMS.RIA
     /// <param name="e">
     /// the event arguments
     /// </param>
-    public delegate void EventHandler<NotificationEventArg>(object sender, NotificationEventArg e);
+    public delegate void EventHandler<TEventArgs>(object sender, TEventArgs e);
 }

@@ -2,5 +2,5 @@ namespace SL.MVVMS.RIA {
     /// <summary>
     /// Generic event handler whose argument type is the type parameter.
     /// </summary>
-    public delegate void NotificationEventHandler<NotificationEventArg>(object sender, NotificationEventArg e);
+    public delegate void NotificationEventHandler<TEventArgs>(object sender, TEventArgs e);
 }

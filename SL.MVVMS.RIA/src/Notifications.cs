@@ -16,23 +16,23 @@ namespace SL.MVVMS.RIA {
             // concurrent subscribers do not overwrite each other.
             add {
                 NotificationEventHandler<NotificationEventArg> eventHandler;
-                NotificationEventHandler<NotificationEventArg> value2 = _notificationEvent;
+                NotificationEventHandler<NotificationEventArg> current = _notificationEvent;
                 do {
-                    eventHandler = value2;
-                    NotificationEventHandler<NotificationEventArg> value3 = (NotificationEventHandler<NotificationEventArg>)Delegate.Combine(eventHandler, value);
-                    value2 = System.Threading.Interlocked.CompareExchange(ref _notificationEvent, value3, eventHandler);
-                } while (value2 != eventHandler);
+                    eventHandler = current;
+                    NotificationEventHandler<NotificationEventArg> combined = (NotificationEventHandler<NotificationEventArg>)Delegate.Combine(eventHandler, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref _notificationEvent, combined, eventHandler);
+                } while (current != eventHandler);
             }
             // Same retry loop for removal. Removing a handler that was never added leaves the
             // invocation list unchanged.
             remove {
                 NotificationEventHandler<NotificationEventArg> eventHandler;
-                NotificationEventHandler<NotificationEventArg> value2 = _notificationEvent;
+                NotificationEventHandler<NotificationEventArg> current = _notificationEvent;
                 do {
-                    eventHandler = value2;
-                    NotificationEventHandler<NotificationEventArg> value3 = (NotificationEventHandler<NotificationEventArg>)Delegate.Remove(eventHandler, value);
-                    value2 = System.Threading.Interlocked.CompareExchange(ref _notificationEvent, value3, eventHandler);
-                } while (value2 != eventHandler);
+                    eventHandler = current;
+                    NotificationEventHandler<NotificationEventArg> remaining = (NotificationEventHandler<NotificationEventArg>)Delegate.Remove(eventHandler, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref _notificationEvent, remaining, eventHandler);
+                } while (current != eventHandler);
             }
         }
 
