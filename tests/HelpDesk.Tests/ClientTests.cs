@@ -15,7 +15,7 @@ using Xunit;
 
 namespace HelpDesk.Tests
 {
-    /// <summary>The client's jobs, through the app, its pages and view models as the app joins them.</summary>
+    /// <summary>The client's features, through the app, its pages and view models as the app joins them.</summary>
     public class ClientTests
     {
         static TicketViewModel TicketPage(string uri)

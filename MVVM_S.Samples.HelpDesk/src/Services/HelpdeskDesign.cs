@@ -31,12 +31,12 @@ namespace MVVM_S.Samples.HelpDesk.Services {
 
         private void designCategoryData() {
             this.CreateEntitySet<Category>(EntitySetOperations.All);
-            EntitySet<Category> Categories = this.GetEntitySet<Category>();
+            EntitySet<Category> categories = this.GetEntitySet<Category>();
 
             // 15 active categories, CAT1 to CAT15.
-            for (int page = 1; page <= 15; page++) {
-                Categories.Attach(new Category() {
-                    CategoryID = "CAT" + page, Active = true, CategoryName = "Category #" + page
+            for (int id = 1; id <= 15; id++) {
+                categories.Attach(new Category() {
+                    CategoryID = "CAT" + id, Active = true, CategoryName = "Category #" + id
                 });
             }
         }
@@ -79,13 +79,13 @@ namespace MVVM_S.Samples.HelpDesk.Services {
 
         private void designUserData() {
             this.CreateEntitySet<User>(EntitySetOperations.All);
-            EntitySet<User> Users = this.GetEntitySet<User>();
+            EntitySet<User> users = this.GetEntitySet<User>();
 
             // 150 users with IDs 1 to 150.
-            for (int page = 1; page <= 150; page++) {
-                Users.Attach(new User() {
-                    UserID = page,
-                    UserName = "user" + page,
+            for (int id = 1; id <= 150; id++) {
+                users.Attach(new User() {
+                    UserID = id,
+                    UserName = "user" + id,
                     Office = this.Offices.Skip(rng.Next(this.Offices.Count)).First(),
                     Phone = "111-123-0099",
                     DisplayName = "User Known as " + rng.Next(999),
@@ -109,12 +109,12 @@ namespace MVVM_S.Samples.HelpDesk.Services {
 
         private void designTicketData() {
             this.CreateEntitySet<Ticket>(EntitySetOperations.All);
-            EntitySet<Ticket> Tickets = this.GetEntitySet<Ticket>();
+            EntitySet<Ticket> tickets = this.GetEntitySet<Ticket>();
 
             // 55 tickets, each with a category, office and users picked at random from the whole list.
-            for (int page = 1; page <= 55; page++) {
-                Tickets.Attach(new Ticket() {
-                    TicketID = page,
+            for (int id = 1; id <= 55; id++) {
+                tickets.Attach(new Ticket() {
+                    TicketID = id,
                     Category = this.Categories.Skip(rng.Next(this.Categories.Count)).First(),
                     Title = "Computer Problems",
                     Details = "I cannot start my computer.  Please help me!",
@@ -145,18 +145,18 @@ namespace MVVM_S.Samples.HelpDesk.Services {
             this.CreateEntitySet<Note>(EntitySetOperations.All);
             // One note per ticket, numbered from 1. Reading Tickets here builds the tickets first
             // if they do not exist yet.
-            EntitySet<Note> Notes = this.GetEntitySet<Note>();
+            EntitySet<Note> notes = this.GetEntitySet<Note>();
 
-            int page = 1;
+            int id = 1;
             foreach (Ticket ticket in Tickets) {
-                Notes.Attach(new Note() {
-                    NotesID = page,
+                notes.Attach(new Note() {
+                    NotesID = id,
                     Entered = ticket.Updated.Value,
                     Text = "This are my notes about this issue.  Please update this ticket as needed.",
                     Ticket = ticket,
                     EnteredBy = this.Users.Skip(rng.Next(this.Users.Count)).First().DisplayName
                 });
-                page++;
+                id++;
             }
         }
 
